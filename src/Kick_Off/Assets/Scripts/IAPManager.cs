@@ -6,11 +6,11 @@ public class IAPManager : MonoBehaviour, IStoreListener
     private static IStoreController m_StoreController;
     private static IExtensionProvider m_StoreExtensionProvider;
     
-    public static string Product100Coins = "consumable";
-    public static string Product250Coins = "consumable";
-    public static string Product400Coins = "consumable";
-    public static string Product600Coins = "consumable";
-    public static string Product1000Coins = "consumable";
+    public static string Product100Coins = "coins100";
+    public static string Product250Coins = "coins250";
+    public static string Product400Coins = "coins400";
+    public static string Product600Coins = "coins600";
+    public static string Product1000Coins = "coins1000";
     public static string ProductRemoveAd = "nonconsumable";    
     public static string kProductIDSubscription = "subscription";
 
