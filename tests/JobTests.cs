@@ -76,6 +76,7 @@ public class JobTests : Play
         Start();
         Press("play", "category 1", "letter A", "letter P");
         Assert.Equal("AP", string.Concat(Slots.Select(s => s.thisAwnserLetterChar).Where(c => c != '\0')));
+        Assert.Equal(16, scene.game.letterGameObjects.Count(l => l.GetComponent<ThisLetterUI>().canShowLetter));
         Press("slot 1");
         Assert.Equal('\0', Slots[0].thisAwnserLetterChar);
         Assert.Contains(scene.game.letterGameObjects, l => l.GetComponent<Text>().text == "A");
@@ -181,7 +182,9 @@ public class JobTests : Play
     public void SoundAndMusicToggleAndTracksPlayInTurn()
     {
         Start();
-        Press("sound");
+        scene.Press("sound");
+        Assert.True(scene.audio.uiClickSound.isPlaying);
+        PlayerLoop.Frame();
         Assert.False(scene.audio.soundOn);
         Assert.Equal("off", scene.audio.SoundButton.GetComponent<Image>().sprite.name);
         Assert.Equal("sound off", scene.audio.soundImage.sprite.name);
@@ -190,12 +193,8 @@ public class JobTests : Play
         Assert.False(scene.audio.uiClickSound.isPlaying);
         Assert.True(scene.audio.musicSource.mute);
         Assert.Equal("off", scene.audio.MusicButton.GetComponent<Image>().sprite.name);
-        Press("sound");
-        scene.Press("play");
-        Assert.True(scene.audio.uiClickSound.isPlaying);
         Start();
-        Assert.True(scene.audio.soundOn);
-        Assert.False(scene.audio.musicOn);
+        Assert.False(scene.audio.soundOn || scene.audio.musicOn);
 
         var first = scene.audio.musicSource.clip;
         scene.Wait(41);

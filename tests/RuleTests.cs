@@ -62,9 +62,10 @@ public class RuleTests : Play
     {
         Start();
         Press("play", "category 1");
-        scene.currency.currentMoney = 25;
+        scene.currency.currentMoney = 45;
         Press("interpret", "interpret");
-        Assert.Equal(5, scene.currency.currentMoney);
+        Assert.Equal(25, scene.currency.currentMoney);
+        scene.currency.currentMoney = 5;
         Press("hint", "delete");
         Assert.Equal(5, scene.currency.currentMoney);
         Assert.DoesNotContain(Slots, s => s.hintLetter);
