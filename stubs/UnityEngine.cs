@@ -207,7 +207,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.05f;
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     public static class Random

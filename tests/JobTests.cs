@@ -138,6 +138,11 @@ public class JobTests : Play
         Press("ad");
         Assert.Equal(1, Advertisement.adsShown);
         Assert.Equal(165, scene.currency.currentMoney);
+        Start();
+        Press("play", "category 1");
+        Assert.False(scene.game.UseAdsButton.activeSelf);
+        scene.game.UseShowingAds();
+        Assert.Equal(165, scene.currency.currentMoney);
     }
 
     [Fact]

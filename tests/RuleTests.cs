@@ -78,18 +78,6 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void AdCoinsAreGivenOnceAWordAcrossStarts()
-    {
-        Start();
-        Press("play", "category 1", "ad");
-        Start();
-        Press("play", "category 1");
-        Assert.False(scene.game.UseAdsButton.activeSelf);
-        scene.game.UseShowingAds();
-        Assert.Equal(125, scene.currency.currentMoney);
-    }
-
-    [Fact]
     public void TheLastCategoryCompletesTheGameAndReplaysRewardNothing()
     {
         Start(Category(1));
