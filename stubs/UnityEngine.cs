@@ -163,10 +163,10 @@ namespace UnityEngine
                 if (!(routine.Current is YieldInstruction wait && wait.keepWaiting) && !routine.MoveNext())
                     coroutines.Remove(routine);
             foreach (var behaviour in Live()) Call(behaviour, "OnGUI");
-            foreach (var obj in Object.destroyed)
+            foreach (var gameObject in Object.destroyed.OfType<GameObject>())
             {
-                if (obj is GameObject gameObject) { gameObject.transform.SetParent(null, false); gameObject.Remove(); }
-                else if (obj is Component component) component.gameObject.components.Remove(component);
+                gameObject.transform.SetParent(null, false);
+                gameObject.Remove();
             }
             Object.destroyed.Clear();
             Input.keysDown.Clear();
