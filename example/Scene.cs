@@ -249,9 +249,7 @@ public class Scene
                 slot.GetComponent<ThisAwnserLetterUI>().RemoveInput();
                 return null;
             case "category":
-                var shown = new List<GameObject>();
-                foreach (Transform child in categoryUI.categoryLayoutHolder.transform) shown.Add(child.gameObject);
-                var category = Item(shown.Where(c => c.activeInHierarchy), arg);
+                var category = Item(Children(categoryUI.categoryLayoutHolder).Where(c => c.activeInHierarchy), arg);
                 if (category == null) return "no category " + arg + " to press";
                 if (category.name.StartsWith("Category Locked")) return "that category is locked";
                 category.GetComponent<ThisCategoryUI>().ChangeCategory();
@@ -285,7 +283,8 @@ public class Scene
             screen.AppendLine(path + ": " + string.Join(" | ", children.Select(Flat)));
             return;
         }
-        if (Content(obj) != "") screen.AppendLine(path + ": " + Content(obj));
+        string content = Content(obj);
+        if (content != "") screen.AppendLine(path + ": " + content);
         foreach (var child in children) Show(child, path + "/", screen);
     }
 
