@@ -172,7 +172,7 @@ public class Scene
         game.CongratsUI = congrats.gameObject;
         game.CongratsTitle = Label("Title", congrats, "Correct!").gameObject;
         Button("continue", congrats, _ => game.Continue());
-        game.questionsUnlockedText = Label("Ending Text", menus[7]);
+        game.questionsUnlockedText = Label("Ending Text", menus[8]);
         game.correctColor = new Color(0.2f, 0.8f, 0.2f);
         game.wrongColor = new Color(0.9f, 0.2f, 0.2f);
         game.hintColor = new Color(1f, 0.8f, 0.1f);

@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements), not its code: no ad network here; an ad
-// "shown" is counted and logged.
+// "shown" is counted and logged, and reported finished to its result callback.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -25,10 +25,11 @@ namespace UnityEngine.Advertisements
 
         public static PlacementState GetPlacementState() => IsReady() ? PlacementState.Ready : PlacementState.NotAvailable;
 
-        public static void Show()
+        public static void Show(ShowOptions options = null)
         {
             adsShown++;
             Debug.Log("Advertisement: ad shown");
+            options?.resultCallback?.Invoke(ShowResult.Finished);
         }
 
         internal static void Reset()

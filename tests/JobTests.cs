@@ -96,7 +96,7 @@ public class JobTests : Play
         Assert.Equal(4, scene.categories.categoriesSaveData[0].quesitonsCompleted);
         Assert.True(scene.categories.categoriesSaveData[1].categoryUnlocked);
         Assert.Equal("You have unlocked the next category.", scene.game.questionsUnlockedText.text);
-        Assert.True(Shown(7));
+        Assert.True(Shown(8) && !Shown(7));
         Assert.Equal(1, Advertisement.adsShown);
         Press("menu 0", "play");
         var shown = scene.categoryUI.categoryLayoutHolder.transform.Cast<Transform>().ToList();
@@ -149,6 +149,8 @@ public class JobTests : Play
     public void AdsComeAtTheCategorysIntervalUnlessRemoved()
     {
         Start(Category(21));
+        var results = new System.Collections.Generic.List<ShowResult>();
+        scene.ads.OnAdShowed += (_, e) => results.Add(e.AdShowedResult);
         Press("play", "category 1");
         for (int i = 0; i < 4; i++) Solve();
         Assert.Equal(0, Advertisement.adsShown);
@@ -156,6 +158,7 @@ public class JobTests : Play
         Solve();
         Assert.Equal(1, Advertisement.adsShown);
         Assert.Equal(0, scene.ads.currentGame);
+        Assert.Equal(new[] { ShowResult.Finished }, results);
 
         scene.ads.RemoveADS();
         for (int i = 0; i < 5; i++) Solve();

@@ -7,7 +7,7 @@ using Xunit;
 public class RuleTests : Play
 {
     [Fact]
-    public void OldSavesAreCarriedOverAndUnreadableOnesReplaced()
+    public void OldSavesAreCarriedOverUnreadableOnesReplacedAndFailedWritesKeepProgress()
     {
         Start();
         Press("play", "category 1");
@@ -23,6 +23,20 @@ public class RuleTests : Play
         Assert.Equal(100, scene.currency.currentMoney);
         Assert.Equal(new[] { true, false, false }, scene.categories.categoriesSaveData.Select(c => c.categoryUnlocked));
         Assert.False(File.Exists(Path.Combine(folder, "save.dat")));
+
+        Press("play", "category 1");
+        Solve();
+        Press("menu 0");
+        using (File.Open(SavePath, FileMode.Open, FileAccess.Read, FileShare.None)) Press("sound");
+        Assert.Equal(115, scene.currency.currentMoney);
+        Assert.Equal(3, scene.categories.categoriesSaveData.Count);
+        Start();
+        Assert.Equal(115, scene.currency.currentMoney);
+
+        Press("play");
+        File.WriteAllText(SavePath, "not a save");
+        Press("category 1");
+        Assert.Equal(3, scene.categories.categoriesSaveData.Count);
     }
 
     [Fact]

@@ -48,7 +48,7 @@ public class ADManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.1f);
         }
-        ShowAD();
+        ShowAD("", options);
     }
 
     public void ShowRewardedAd(bool isSharing)
@@ -71,7 +71,7 @@ public class ADManager : MonoBehaviour
         }
     }
 
-    public void ShowAD(string zone = "")
+    public void ShowAD(string zone = "", ShowOptions options = null)
     {
         GetAdIntervall();
         if (enableADS && !removedADS)
@@ -81,7 +81,7 @@ public class ADManager : MonoBehaviour
             {
                 if (Advertisement.IsReady() && Advertisement.isInitialized)
                 {
-                    Advertisement.Show();
+                    Advertisement.Show(options);
                     currentGame = 0;
                     SaveLoadManager.instance.Save();
                 }

@@ -614,7 +614,7 @@ public class GameManager : MonoBehaviour
                 UIManager.instance.ChangeUI(7);
             }
         }
-        if (CategoryManager.instance.categoriesSaveData[currentCategory].categoryCompleted && CategoryManager.instance.categoriesSaveData[currentCategory].quesitonsCompleted <= questions.Count)
+        else if (CategoryManager.instance.categoriesSaveData[currentCategory].categoryCompleted && CategoryManager.instance.categoriesSaveData[currentCategory].quesitonsCompleted <= questions.Count)
         {
             if (CategoryManager.instance.categoriesSaveData[currentCategory].quesitonsCompleted == CategoryManager.instance.defaultCategories[currentCategory].questions.Count)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -112,7 +113,7 @@ public class SaveLoadManager : MonoBehaviour
             
             file.Close();
         }
-        catch (Exception e)
+        catch (SerializationException e)
         {
             //If for some unknown reason our save file does not work or corrupted 
             //delete save file and create a new one
@@ -147,9 +148,6 @@ public class SaveLoadManager : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e);
-            DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath);
-            dir.Delete(true);
-            CreateSave();
         }
     }
 
@@ -158,6 +156,7 @@ public class SaveLoadManager : MonoBehaviour
     public void InitializeCategories()
     {
         //if no save data has been found for the categories, this code is executed
+        CategoryManager.instance.categoriesSaveData.Clear();
         for (int i = 0; i < CategoryManager.instance.defaultCategories.Count; i++)              //going through all categories
         {
             CategorySaveData catSav = new CategorySaveData();                                   //Setting up the boolean values of the new save
