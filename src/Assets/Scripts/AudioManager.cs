@@ -49,7 +49,7 @@ public class AudioManager : MonoBehaviour
 
     private void Start()
     {
-        UnityEngine.Random.InitState(System.Convert.ToInt32(System.DateTime.Now.Second));
+        UnityEngine.Random.InitState(System.DateTime.Now.Second);
         currentSoundTrack = UnityEngine.Random.Range(0, soundTracks.Count);
         StartCoroutine(PlayMusic());
        

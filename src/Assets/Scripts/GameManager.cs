@@ -303,7 +303,7 @@ public class GameManager : MonoBehaviour
             gridFormat1.SetActive(true);
             gridFormat1Grid1.SetActive(true);
             gridFormat2.SetActive(false);
-            int totalSpaces = Math.Max((int)Math.Ceiling((double)questions[currentQuestion].questionWord.Length), 0);
+            int totalSpaces = questions[currentQuestion].questionWord.Length;
             for (int i = 0; i < totalSpaces; i++)
             {
                 GameObject obj = Instantiate(letterAwnserPrefab);
@@ -417,8 +417,7 @@ public class GameManager : MonoBehaviour
             {
                 int seed = UnityEngine.Random.Range(1, availableLettersOfIndex.Count);
                 UnityEngine.Random.InitState(seed);
-                int seed2 = seed;
-                questions[interpretOfQuestion].seed = seed2;
+                questions[interpretOfQuestion].seed = seed;
                 questions[interpretOfQuestion].index = availableLettersOfIndex[UnityEngine.Random.Range(0, availableLettersOfIndex.Count)];
             }
             Index = availableLettersOfIndex[UnityEngine.Random.Range(0, availableLettersOfIndex.Count)];
