@@ -81,7 +81,7 @@ public class SaveLoadManager : MonoBehaviour
         Console.WriteLine("Veralteter Speicherstand. Speicherdatei wird überarbeitet...");
         
         FileStream newFile = File.Open(Application.persistentDataPath + "/sv.dat", FileMode.Create);
-        SaveData data3 = new SaveData()
+        SaveData newData = new SaveData()
         {
             savedCurrentGame = data.savedCurrentGame,
             savedSoundOn = data.savedSoundOn,
@@ -91,7 +91,7 @@ public class SaveLoadManager : MonoBehaviour
             savedUsedAdsInQuestion = new List<string>(),
         };
         
-        bf.Serialize(newFile, data3);
+        bf.Serialize(newFile, newData);
         newFile.Close();
     }
 
